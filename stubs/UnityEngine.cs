@@ -1,5 +1,5 @@
 // A plain stand-in for the Unity engine, not Unity: only what src/ and the example call. The host
-// (example/) builds the scenes through Engine.builder and drives them with Engine.Frame.
+// (example/) builds each scene through Engine.builder and drives it with Engine.Frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,9 +9,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	/// <summary>
-	/// The host's side: the loaded scene's objects, its coroutines and invokes, and the frame loop.
-	/// </summary>
+	// The host's side: the loaded scene's objects, its coroutines and invokes, and the frame loop.
 	public static class Engine
 	{
 		public static readonly List<GameObject> scene = new List<GameObject>();
@@ -20,13 +18,7 @@ namespace UnityEngine
 		static readonly List<Routine> routines = new List<Routine>();
 		static int frame;
 
-		class Routine
-		{
-			public MonoBehaviour owner;
-			public IEnumerator body;
-			public string invoke;
-			public int due;
-		}
+		class Routine { public MonoBehaviour owner; public IEnumerator body; public string invoke; public int due; }
 
 		public static void Load(string name)
 		{
@@ -37,10 +29,8 @@ namespace UnityEngine
 			builder?.Invoke(name);
 		}
 
-		/// <summary>
-		/// One frame: Start for new behaviours, then FixedUpdate, Update, and the coroutines and
-		/// invokes that are due; a scene asked for by LoadLevel replaces this one at the end.
-		/// </summary>
+		// Start for new behaviours, then FixedUpdate, Update, and the coroutines and invokes that are
+		// due; a scene asked for by LoadLevel replaces this one at the end.
 		public static void Frame()
 		{
 			Send("Start");
@@ -76,10 +66,7 @@ namespace UnityEngine
 			Step(routine);
 		}
 
-		internal static void Cancel(MonoBehaviour owner, string invoke)
-		{
-			routines.RemoveAll(r => r.owner == owner && r.invoke == invoke);
-		}
+		internal static void Cancel(MonoBehaviour owner, string invoke) => routines.RemoveAll(r => r.owner == owner && r.invoke == invoke);
 
 		static void Step(Routine routine)
 		{
@@ -88,8 +75,8 @@ namespace UnityEngine
 				routines.Remove(routine);
 				return;
 			}
-			WaitForSeconds wait = routine.body.Current as WaitForSeconds;
 			// At most once a frame: a wait shorter than a frame lasts one.
+			WaitForSeconds wait = routine.body.Current as WaitForSeconds;
 			routine.due = frame + Math.Max(1, wait == null ? 1 : (int)Math.Round(wait.seconds / Time.deltaTime));
 		}
 	}
@@ -97,11 +84,7 @@ namespace UnityEngine
 	public class Object
 	{
 		public virtual string name { get; set; }
-
-		public override string ToString()
-		{
-			return name;
-		}
+		public override string ToString() => name;
 	}
 
 	public class GameObject : Object
@@ -118,77 +101,35 @@ namespace UnityEngine
 			Engine.scene.Add(this);
 		}
 
-		public bool activeInHierarchy
-		{
-			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-		}
-
-		public void SetActive(bool value)
-		{
-			activeSelf = value;
-		}
-
+		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public void SetActive(bool value) => activeSelf = value;
 		public T AddComponent<T>() where T : Component, new()
 		{
 			T component = new T { gameObject = this };
 			components.Add(component);
 			return component;
 		}
-
-		public Component GetComponent(Type type)
-		{
-			return components.FirstOrDefault(type.IsInstanceOfType);
-		}
-
-		public T GetComponent<T>() where T : Component
-		{
-			return (T)GetComponent(typeof(T));
-		}
-
-		/// <summary>
-		/// Looks at this object first, then up its parents.
-		/// </summary>
-		public T GetComponentInParent<T>() where T : Component
-		{
-			return GetComponent<T>() ?? transform.parent?.gameObject.GetComponentInParent<T>();
-		}
-
+		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+		// This object first, then up its parents.
+		public T GetComponentInParent<T>() where T : Component => GetComponent<T>() ?? transform.parent?.gameObject.GetComponentInParent<T>();
 		public void SendMessage(string method, object value)
 		{
 			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>())
 				behaviour.Call(method, value);
 		}
-
-		/// <summary>
-		/// Find and FindGameObjectWithTag see only objects active in the hierarchy.
-		/// </summary>
-		public static GameObject Find(string name)
-		{
-			return Engine.scene.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return Engine.scene.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
-		}
+		// Both find only objects active in the hierarchy.
+		public static GameObject Find(string name) => Engine.scene.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+		public static GameObject FindGameObjectWithTag(string tag) => Engine.scene.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
 	}
 
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
-
-		public override string name
-		{
-			get { return gameObject.name; }
-			set { gameObject.name = value; }
-		}
-
-		public T GetComponent<T>() where T : Component
-		{
-			return gameObject.GetComponent<T>();
-		}
+		public Transform transform => gameObject.transform;
+		public string tag => gameObject.tag;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
+		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 	}
 
 	public class Transform : Component
@@ -200,14 +141,10 @@ namespace UnityEngine
 
 		public Transform parent
 		{
-			get { return parentTransform; }
+			get => parentTransform;
 			set { parentTransform = value; value.children.Add(this); }
 		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
+		public Transform GetChild(int index) => children[index];
 	}
 
 	public class Behaviour : Component
@@ -219,9 +156,7 @@ namespace UnityEngine
 	{
 		internal bool started;
 
-		/// <summary>
-		/// Calls a method of the script by name, private ones too; an exception is logged, as Unity does.
-		/// </summary>
+		// Calls a method of the script by name, private ones too; an exception is logged, as Unity does.
 		internal void Call(string method, params object[] args)
 		{
 			try
@@ -235,15 +170,9 @@ namespace UnityEngine
 			}
 		}
 
-		public void StartCoroutine(IEnumerator routine)
-		{
-			Engine.Run(this, routine);
-		}
-
-		public void InvokeRepeating(string method, float time, float repeatRate)
-		{
-			Engine.Run(this, Repeat(method, time, repeatRate), method);
-		}
+		public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
+		public void InvokeRepeating(string method, float time, float repeatRate) => Engine.Run(this, Repeat(method, time, repeatRate), method);
+		public void CancelInvoke(string method) => Engine.Cancel(this, method);
 
 		IEnumerator Repeat(string method, float time, float repeatRate)
 		{
@@ -254,21 +183,12 @@ namespace UnityEngine
 				yield return new WaitForSeconds(repeatRate);
 			}
 		}
-
-		public void CancelInvoke(string method)
-		{
-			Engine.Cancel(this, method);
-		}
 	}
 
 	public class WaitForSeconds
 	{
 		internal readonly float seconds;
-
-		public WaitForSeconds(float seconds)
-		{
-			this.seconds = seconds;
-		}
+		public WaitForSeconds(float seconds) => this.seconds = seconds;
 	}
 
 	public static class Time
@@ -282,166 +202,76 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-
-		public static void OpenURL(string url)
-		{
-			Console.WriteLine("open " + url);
-		}
-
-		/// <summary>
-		/// Takes effect at the end of the frame.
-		/// </summary>
-		public static void LoadLevel(string name)
-		{
-			Engine.pendingScene = name;
-		}
+		public static void OpenURL(string url) => Console.WriteLine("open " + url);
+		// Takes effect at the end of the frame.
+		public static void LoadLevel(string name) => Engine.pendingScene = name;
 	}
 
 	public static class PlayerPrefs
 	{
 		public static readonly SortedDictionary<string, object> values = new SortedDictionary<string, object>();
-
-		public static int GetInt(string key)
-		{
-			return values.GetValueOrDefault(key) as int? ?? 0;
-		}
-
-		public static void SetInt(string key, int value)
-		{
-			values[key] = value;
-		}
-
-		public static void SetString(string key, string value)
-		{
-			values[key] = value;
-		}
+		public static int GetInt(string key) => values.GetValueOrDefault(key) as int? ?? 0;
+		public static void SetInt(string key, int value) => values[key] = value;
+		public static void SetString(string key, string value) => values[key] = value;
 	}
 
 	public static class Debug
 	{
-		public static void Log(object message)
-		{
-			Console.WriteLine(message);
-		}
+		public static void Log(object message) => Console.WriteLine(message);
 	}
 
 	public static class Resources
 	{
-		/// <summary>
-		/// An object named after the file, when src/Resources/PATH.png is in the build output.
-		/// </summary>
-		public static T Load<T>(string path) where T : Object, new()
-		{
-			bool found = File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".png"));
-			return found ? new T { name = Path.GetFileName(path) } : null;
-		}
+		// An object named after the file, when src/Resources/PATH.png is in the build output.
+		public static T Load<T>(string path) where T : Object, new() =>
+			File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".png")) ? new T { name = Path.GetFileName(path) } : null;
 	}
 
-	public class Sprite : Object
-	{
-	}
+	public class Sprite : Object { }
 
-	public class AudioClip : Object
-	{
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
-		public void PlayOneShot(AudioClip clip)
-		{
-			Console.WriteLine("sound " + clip);
-		}
+		public void PlayOneShot(AudioClip clip) => Console.WriteLine("sound " + clip);
 	}
 
 	public enum TouchPhase { Began, Moved, Ended }
 
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position;
-		public TouchPhase phase;
-	}
+	public struct Touch { public int fingerId; public Vector2 position; public TouchPhase phase; }
 
-	/// <summary>
-	/// Set by the host for one frame.
-	/// </summary>
+	// Set by the host for one frame.
 	public static class Input
 	{
 		public static Vector3 mousePosition;
 		public static TouchPhase? mouse;
 		public static readonly List<Touch> touches = new List<Touch>();
-
-		public static int touchCount { get { return touches.Count; } }
-
-		public static Touch GetTouch(int index)
-		{
-			return touches[index];
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return mouse == TouchPhase.Began;
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return mouse == TouchPhase.Began || mouse == TouchPhase.Moved;
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return mouse == TouchPhase.Ended;
-		}
+		public static int touchCount => touches.Count;
+		public static Touch GetTouch(int index) => touches[index];
+		public static bool GetMouseButtonDown(int button) => mouse == TouchPhase.Began;
+		public static bool GetMouseButton(int button) => mouse == TouchPhase.Began || mouse == TouchPhase.Moved;
+		public static bool GetMouseButtonUp(int button) => mouse == TouchPhase.Ended;
 	}
 
 	public class Camera : Behaviour
 	{
-		public static Camera main
-		{
-			get
-			{
-				return Engine.scene.Where(o => o.tag == "MainCamera" && o.activeInHierarchy)
-					.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
-			}
-		}
-
-		/// <summary>
-		/// Orthographic: 100 screen pixels to a world unit, pixel (0, 0) on the camera's position.
-		/// </summary>
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			return new Ray(transform.position + new Vector3(position.x, position.y, 0) / 100, transform.forward);
-		}
+		public static Camera main => Engine.scene.Where(o => o.tag == "MainCamera" && o.activeInHierarchy)
+			.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+		// Orthographic: 100 screen pixels to a world unit, pixel (0, 0) on the camera's position.
+		public Ray ScreenPointToRay(Vector3 position) => new Ray(transform.position + new Vector3(position.x, position.y, 0) / 100, transform.forward);
 	}
 
 	public struct Ray
 	{
-		public Vector3 origin;
-		public Vector3 direction;
-
-		public Ray(Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction;
-		}
-
-		public Vector3 GetPoint(float distance)
-		{
-			return origin + direction * distance;
-		}
+		public Vector3 origin, direction;
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+		public Vector3 GetPoint(float distance) => origin + direction * distance;
 	}
 
 	public struct Plane
 	{
-		private Vector3 normal;
-		private Vector3 point;
-
-		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint)
-		{
-			normal = inNormal;
-			point = inPoint;
-		}
-
+		private Vector3 normal, point;
+		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint) { normal = inNormal; point = inPoint; }
 		public bool Raycast(Ray ray, out float enter)
 		{
 			float facing = Vector3.Dot(ray.direction, normal);
@@ -460,28 +290,23 @@ namespace UnityEngine
 		public bool isKinematic;
 	}
 
-	public struct RaycastHit
-	{
-		public Collider collider;
-	}
+	public struct RaycastHit { public Collider collider; }
 
 	public static class Physics
 	{
-		/// <summary>
-		/// Each active collider is a sphere of its radius around its object; the nearest one hit wins.
-		/// </summary>
+		// Each active collider is a sphere of its radius around its object; the nearest one hit wins.
 		public static bool Raycast(Ray ray, out RaycastHit hit)
 		{
 			hit = new RaycastHit();
 			float nearest = float.MaxValue;
-			foreach (GameObject o in Engine.scene.Where(o => o.activeInHierarchy && o.GetComponent<Collider>() != null))
+			foreach (Collider collider in Engine.scene.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Collider>()).Where(c => c != null))
 			{
-				Vector3 toCenter = o.transform.position - ray.origin;
+				Vector3 toCenter = collider.transform.position - ray.origin;
 				float along = Vector3.Dot(toCenter, ray.direction);
-				if (along > 0 && along < nearest && (toCenter - ray.direction * along).magnitude <= o.GetComponent<Collider>().radius)
+				if (along > 0 && along < nearest && (toCenter - ray.direction * along).magnitude <= collider.radius)
 				{
 					nearest = along;
-					hit.collider = o.GetComponent<Collider>();
+					hit.collider = collider;
 				}
 			}
 			return hit.collider != null;
@@ -490,56 +315,23 @@ namespace UnityEngine
 
 	public struct Vector2
 	{
-		public float x;
-		public float y;
-
-		public Vector2(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-		}
-
-		public static implicit operator Vector3(Vector2 v)
-		{
-			return new Vector3(v.x, v.y, 0);
-		}
+		public float x, y;
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 	}
 
 	public struct Vector3
 	{
-		public float x;
-		public float y;
-		public float z;
-
-		public Vector3(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
-
-		public float magnitude { get { return (float)Math.Sqrt(Dot(this, this)); } }
-
-		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			float length = vector.magnitude;
-			return length > maxLength ? vector * (maxLength / length) : vector;
-		}
-
-		internal static float Dot(Vector3 a, Vector3 b)
-		{
-			return a.x * b.x + a.y * b.y + a.z * b.z;
-		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z);
-		}
+		public float x, y, z;
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public float magnitude => (float)Math.Sqrt(Dot(this, this));
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength) => vector.magnitude > maxLength ? vector * (maxLength / vector.magnitude) : vector;
+		internal static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+		public override string ToString() => string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z);
 	}
 }
 
@@ -549,22 +341,11 @@ namespace UnityEngine.UI
 	{
 		public Sprite sprite;
 		private float fill = 1;
-
-		/// <summary>
-		/// Kept within 0..1, starting at 1.
-		/// </summary>
-		public float fillAmount
-		{
-			get { return fill; }
-			set { fill = Math.Clamp(value, 0, 1); }
-		}
+		// Kept within 0..1, starting at 1.
+		public float fillAmount { get => fill; set => fill = Math.Clamp(value, 0, 1); }
 	}
 
-	public class Button : Component
-	{
-	}
+	public class Button : Component { }
 
-	public class Slider : Component
-	{
-	}
+	public class Slider : Component { }
 }
