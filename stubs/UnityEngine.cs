@@ -39,7 +39,6 @@ namespace UnityEngine
 			foreach (Routine routine in routines.ToArray())
 				if (routine.due <= frame && routines.Contains(routine))
 					Step(routine);
-			frame++;
 			Input.mouse = null;
 			Input.touches.Clear();
 			if (pendingScene != null)
@@ -47,6 +46,7 @@ namespace UnityEngine
 				Load(pendingScene);
 				Send("Start");
 			}
+			frame++;
 		}
 
 		static void Send(string method)
