@@ -51,7 +51,7 @@ public static class Program
 				case "load": Engine.Load(words[1]); break;
 				case "show": Show(words[1]); break;
 				case null: break;
-				default: throw new ArgumentException("commands: click, wait, press, drag, release, enter, exit, set, prefs, load, show");
+				default: throw new ArgumentException("unknown command " + words[0]);
 			}
 			Engine.Frame();
 		}
@@ -65,8 +65,8 @@ public static class Program
 	// given the Button named BUTTON where it takes one.
 	static void Click(string[] words)
 	{
-		Type type = typeof(Slide).Assembly.GetType(words[1]) ?? throw new ArgumentException("no class " + words[1]);
-		MethodInfo method = type.GetMethod(words[2]) ?? throw new ArgumentException("no method " + words[2]);
+		Type type = typeof(Slide).Assembly.GetType(words[1]);
+		MethodInfo method = type.GetMethod(words[2]);
 		object target = method.IsStatic ? null : Engine.scene.Where(o => o.activeInHierarchy).Select(o => o.GetComponent(type)).First(c => c != null);
 		object[] button = words.Length > 3 ? new object[] { GameObject.Find(words[3]).GetComponent<Button>() } : null;
 		method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, button, null);

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine, not Unity: only what src/ and the example call. The host
-// (example/) builds each scene through Engine.builder and drives it with Engine.Frame.
+// A plain stand-in for the Unity engine, not Unity: only what src/ and the example (the host) call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,8 +28,7 @@ namespace UnityEngine
 			builder?.Invoke(name);
 		}
 
-		// Start for new behaviours, then FixedUpdate, Update, and the coroutines and invokes that are
-		// due; a scene asked for by LoadLevel replaces this one at the end.
+		// Start for new behaviours, FixedUpdate, Update, due coroutines and invokes; then LoadLevel's scene.
 		public static void Frame()
 		{
 			Send("Start");
