@@ -91,6 +91,13 @@ public class GameplayController2 : MonoBehaviour
                 InvokeRepeating("decreaseHealthBar", 0.5f, 0.001f);
             }
         }
+        else if (parkingImagebool == true)
+        {
+            // Leaving the bay stops the drain and hides the bar.
+            parkingImagebool = false;
+            parkingImage.gameObject.SetActive(false);
+            CancelInvoke("decreaseHealthBar");
+        }
     }
     void Update()
     {

@@ -234,7 +234,7 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip) => Console.WriteLine("sound " + clip);
 	}
 
-	public enum TouchPhase { Began, Moved, Ended }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public struct Touch { public int fingerId; public Vector2 position; public TouchPhase phase; }
 

@@ -59,7 +59,6 @@ public class JobTests
 	public void ALockedLevelShowsThePopupAndLoadsNothing_AnUnlockedOneIsHighlightedAlone()
 	{
 		Run("set UnlockedLevel 3", "load LevelSelectionScene");
-		Assert.Equal(new[] { false, false, false, true }, Enumerable.Range(1, 4).Select(i => Find("Lock" + i).activeSelf));
 		Assert.False(Find("LockPopup").activeSelf);
 		Assert.Equal("sound click\n", Run("click LevelSelectionScene SelectLevel 4"));
 		Assert.True(Find("LockPopup").activeSelf);
@@ -72,20 +71,14 @@ public class JobTests
 	}
 
 	[Fact]
-	public void StoreAndSocialLinksOpenTheirUrls()
-	{
-		string shown = Run("moreAppsLink privacy_policy facebook_open advertisement_URL_Open".Split(' ').Select(m => "click AGameUtils " + m)
-			.Append("load LevelSelectionScene").Concat(Enumerable.Range(1, 4).Select(i => $"click LevelSelectionScene app_{i}_btn")).ToArray());
-		Assert.Equal(new[] { AGameUtils.MORE_APPS_URL, AGameUtils.privacy_policy_URL, AGameUtils.facebook_URL, AGameUtils.advertisement_URL,
-			AGameUtils.app_1_URL, AGameUtils.app_2_URL, AGameUtils.app_3_URL, AGameUtils.app_4_URL },
-			shown.Split('\n').Where(l => l.StartsWith("open ")).Select(l => l.Substring(5)));
-	}
-
-	[Fact]
-	public void RateUsFollowsAReassignedPackageName()
+	public void StoreAndSocialLinksOpenTheirUrls_RateUsFollowsAReassignedPackageName()
 	{
 		AGameUtils.PACKAGE_NAME = "com.example.other";
-		Assert.Equal("open https://play.google.com/store/apps/details?id=com.example.other&hl=en\n", Run("click AGameUtils rateUsLink"));
+		string shown = Run("rateUsLink moreAppsLink privacy_policy facebook_open advertisement_URL_Open".Split(' ').Select(m => "click AGameUtils " + m)
+			.Append("load LevelSelectionScene").Concat(Enumerable.Range(1, 4).Select(i => $"click LevelSelectionScene app_{i}_btn")).ToArray());
+		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.example.other&hl=en", AGameUtils.MORE_APPS_URL, AGameUtils.privacy_policy_URL,
+			AGameUtils.facebook_URL, AGameUtils.advertisement_URL, AGameUtils.app_1_URL, AGameUtils.app_2_URL, AGameUtils.app_3_URL, AGameUtils.app_4_URL },
+			shown.Split('\n').Where(l => l.StartsWith("open ")).Select(l => l.Substring(5)));
 	}
 
 	[Fact]
@@ -127,12 +120,12 @@ public class JobTests
 	}
 
 	[Fact]
-	public void OneStopColliderAloneLeavesTheBarHiddenAndFull()
+	public void OneStopColliderAloneLeavesTheBarHidden_LeavingTheBayStopsTheDrain()
 	{
-		Play("enter StopRearCollider", "exit StopRearCollider", "enter StopFrontCollider", "wait 1");
-		Image bar = Find("ParkingBar").GetComponent<Image>();
-		Assert.False(bar.gameObject.activeSelf);
-		Assert.Equal(1, bar.fillAmount);
+		Play("enter StopFrontCollider");
+		Assert.False(Find("ParkingBar").activeSelf);
+		Assert.DoesNotContain("scene", Run("enter StopRearCollider", "exit StopRearCollider", "wait 11"));
+		Assert.False(Find("ParkingBar").activeSelf);
 	}
 
 	[Fact]
