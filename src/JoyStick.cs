@@ -82,8 +82,7 @@ public class JoyStick : MonoBehaviour {
 		Ray Dray = _camera.ScreenPointToRay (touch);
 		float distanceOffset;
 		plane.Raycast (Dray, out distanceOffset); 
-		Vector3 v3Temp = Dray.GetPoint (distanceOffset);  
-		Vector3 v3TargetPos = v3Temp + v3Offset;  
+		Vector3 v3TargetPos = Dray.GetPoint (distanceOffset) + v3Offset;  
 		Vector3 direction = v3TargetPos - oldPosition;  
 		
 		// Keeps the knob within radius of its rest position.
