@@ -25,10 +25,10 @@ public class LevelStatus : MonoBehaviour
 	/// </summary>
 	void OnTriggerStay(Collider other)		
 	{
-		if(other.GetComponent<Collider> ().tag == "StopFrontCollider"){
+		if(other.tag == "StopFrontCollider"){
 			isFrontColliderTriggered = true;
 		}
-		if(other.GetComponent<Collider> ().tag == "StopRearCollider"){
+		if(other.tag == "StopRearCollider"){
 			isRearColliderTriggered = true;
 		}
 	}
@@ -36,10 +36,10 @@ public class LevelStatus : MonoBehaviour
 
 	void OnTriggerExit(Collider other)	
 	{
-		if(other.GetComponent<Collider> ().tag == "StopFrontCollider"){
+		if(other.tag == "StopFrontCollider"){
 			isFrontColliderTriggered = false;
 		}
-		if(other.GetComponent<Collider> ().tag == "StopRearCollider"){
+		if(other.tag == "StopRearCollider"){
 			isRearColliderTriggered = false;
 		}
 	}
