@@ -12,7 +12,7 @@ public class LevelSelectionScene : MonoBehaviour
     void Start()
     {
         lockImage.SetActive(false);
-        this.audioSource = Camera.main.gameObject.transform.GetComponent<AudioSource>();
+        this.audioSource = Camera.main.GetComponent<AudioSource>();
         SetDefaultLevel();
         AdsNetwork.ShowNonIncentiveAd("admob");
     }
