@@ -71,18 +71,18 @@ public class JoyStick : MonoBehaviour {
 		// A camera-facing plane through the knob. The stored offset keeps the knob from jumping to
 		// the pointer on press.
 		plane.SetNormalAndPosition (_camera.transform.forward, this.transform.position); 
-		Ray Dray = _camera.ScreenPointToRay (touch);
+		Ray touchRay = _camera.ScreenPointToRay (touch);
 		float dist;
-		plane.Raycast (Dray, out dist); 
-		v3Offset = this.transform.position - Dray.GetPoint (dist); 
+		plane.Raycast (touchRay, out dist); 
+		v3Offset = this.transform.position - touchRay.GetPoint (dist); 
 	}
 
 	void OnMouseDragEvent(Vector2 touch){
 		
-		Ray Dray = _camera.ScreenPointToRay (touch);
+		Ray touchRay = _camera.ScreenPointToRay (touch);
 		float distanceOffset;
-		plane.Raycast (Dray, out distanceOffset); 
-		Vector3 v3TargetPos = Dray.GetPoint (distanceOffset) + v3Offset;  
+		plane.Raycast (touchRay, out distanceOffset); 
+		Vector3 v3TargetPos = touchRay.GetPoint (distanceOffset) + v3Offset;  
 		Vector3 direction = v3TargetPos - oldPosition;  
 		
 		// Keeps the knob within radius of its rest position.
