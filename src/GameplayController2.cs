@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class GameplayController2 : MonoBehaviour
 {
     int levelno;
-    LevelStatus levelStausObject;
+    LevelStatus levelStatusObject;
     public Slider timeSlider;
     public Image parkingImage;
     public static bool parkingImagebool = false;
