@@ -47,7 +47,7 @@ public class GameplayController2 : MonoBehaviour
         StartCoroutine(open_cage_door(1.2f));
     }
 
-    void decreaseHealthBar()
+    void decreaseParkingBar()
     {
         // Each call removes deltaTime/waitTime. With waitTime 10 and deltaTime 0.02, that is 0.002
         // per call. Image clamps fillAmount at 0, which the exact == 0 check in Update relies on.
@@ -88,7 +88,7 @@ public class GameplayController2 : MonoBehaviour
                 // both colliders stay triggered.
                 parkingImagebool = true;
                 parkingImage.gameObject.SetActive(true);
-                InvokeRepeating("decreaseHealthBar", 0.5f, 0.001f);
+                InvokeRepeating("decreaseParkingBar", 0.5f, 0.001f);
             }
         }
         else if (parkingImagebool == true)
@@ -96,7 +96,7 @@ public class GameplayController2 : MonoBehaviour
             // Leaving the bay stops the drain and hides the bar.
             parkingImagebool = false;
             parkingImage.gameObject.SetActive(false);
-            CancelInvoke("decreaseHealthBar");
+            CancelInvoke("decreaseParkingBar");
         }
     }
     void Update()
@@ -111,7 +111,7 @@ public class GameplayController2 : MonoBehaviour
 		
         if ((PlayerPrefs.GetInt("LevelID") == levelno) && (parkingImage.fillAmount == 0)) 
         {
-            CancelInvoke("decreaseHealthBar");
+            CancelInvoke("decreaseParkingBar");
             
             // Freezes the vehicle so it cannot leave the bay during the delay before the scene
             // loads.
